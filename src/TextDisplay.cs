@@ -136,7 +136,7 @@ public class TextDisplay : MonoBehaviour {
 				
 				centralTriggerDay1.SetActive(true);
 				gText.text = string.Empty;
-				// DisplayText stops this coroutine, so nothing after that call in the branch runs.
+				// DisplayText stops this coroutine only at its next yield, so it ends after the closing sound.
 				yield return new WaitForSeconds(.05f);
 				DisplayText(7);
 				AudioSource.PlayClipAtPoint(closingSound, Camera.main.transform.position);
@@ -148,6 +148,7 @@ public class TextDisplay : MonoBehaviour {
 				AudioSource.PlayClipAtPoint(closingSound, Camera.main.transform.position);
 
 			}
+			yield break;
 
 		 
 		}
@@ -177,6 +178,7 @@ public class TextDisplay : MonoBehaviour {
 
 			yield return new WaitForSeconds(1.8f);
 			DisplayText(9);
+			yield break;
 			
 			
 
