@@ -29,7 +29,7 @@ public class RotateWheel : MonoBehaviour {
 
 	void LateUpdate(){
 		// Spins by a per-second amount, so degrees per frame follow the frame time.
-		target.transform.rotation = Quaternion.AngleAxis (1 * Time.deltaTime * amount * rotateAmount, axis) * target.transform.rotation;
+		target.transform.rotation = Quaternion.AngleAxis (Time.deltaTime * amount * rotateAmount, axis) * target.transform.rotation;
 	}
 
 	void Start(){
